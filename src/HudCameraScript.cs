@@ -122,6 +122,7 @@ bool outSideCamera;
 	
 	void Awake (){
 		isTrainStopped=true;
+		mAudioSource2 = GetComponent<AudioSource>();
 	}
 	
 	

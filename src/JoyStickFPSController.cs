@@ -47,7 +47,7 @@ public class JoyStickFPSController : MonoBehaviour {
 	{
 		// The argument is damage, subtracted from health.
 		playerHealth = playerHealth - health;
-		hudCameraScript.updateHealthBar ((float) playerHealth, (float)maxHealth);
+		hudCameraScript.updateHealthBar (playerHealth, maxHealth);
 		if (playerHealth <= 0) {
 			Debug.Log("Game Over");
 			gameOver();
@@ -327,6 +327,7 @@ public class JoyStickFPSController : MonoBehaviour {
 	// TargetManger calling this function to success Mission full Screen
 	public void levelCompleted()
 	{
+		TargetManager.isObjectiveCompleted = true;
 		// The Game Over scene reads this key to pick its result.
 		PlayerPrefs.SetString("GameOver", "LevelComplete");
 		Application.LoadLevel("Game Over");
