@@ -158,10 +158,10 @@ public static class LevelScene
 		animation(h.progressBar, "ShowProgress", 3).AddEvent(end);
 		h.progressBar.AddComponent<AnimationEventsScript>().progressBar = h.progressBar;
 		h.progressBar.SetActive(false);
-		h.steer = make("Joystick", hud, -6.5f, -3.5f, 10);
-		box(h.steer, 2);
-		JoyStick joyStick = h.steer.AddComponent<JoyStick>();
-		joyStick.cameraObject = hud;
+		h.steer = make("JoystickBase", hud, -6.5f, -3.5f, 10);
+		GameObject knob = make("Joystick", h.steer, 0, 0, 0);
+		box(knob, 2);
+		knob.AddComponent<JoyStick>().cameraObject = hud;
 		h.jSFpsController = controller;
 		h.soundManager = soundManager;
 		h.tObjectives = objectives.AddComponent<TargetObjectives>();
@@ -171,7 +171,7 @@ public static class LevelScene
 		h.lightSoundClip = new AudioClip { name = "Light" };
 		h.ringCollectionClip = new AudioClip { name = "Ring" };
 
-		controller.joyStickObject = h.steer;
+		controller.joyStickObject = knob;
 		controller.crossHair = crossHair;
 		controller.enemyManager = enemyManager;
 		controller.trainController = trainController;
