@@ -96,12 +96,9 @@ public static class LevelScene
 			e.delayBetweenShoot = 3;
 			e.hitPower = 3;
 			Way_Points way = enemy.AddComponent<Way_Points>();
+			way.path = carPath.GetComponent<PathWay>();
 			way.enabled = i == 2;
-			if (i == 2)
-			{
-				way.path = carPath.GetComponent<PathWay>();
-				e.externalGun = make("Turret", enemy, 0, 1, 0);
-			}
+			if (i == 2) e.externalGun = make("Turret", enemy, 0, 1, 0);
 		}
 		enemyManager.bullet = enemyManager.sniperBullet = enemyBullet;
 		enemyManager.explosionParticles = explosion;
