@@ -51,8 +51,8 @@ public static class LevelScene
 		player = make("Player", tank ? nozzle : rig, 0, 0, 0);
 		JoyStickFPSController controller = player.AddComponent<JoyStickFPSController>();
 		GameObject guns = make("Guns", player, 0, 0, 0);
-		gun_(guns, "Rifle", false, soundManager, cartridge);
-		gun_(guns, "Sniper", true, soundManager, cartridge);
+		addGun(guns, "Rifle", false, soundManager, cartridge);
+		addGun(guns, "Sniper", true, soundManager, cartridge);
 		GameObject crossHair = make("Crosshair", player, 0, 0, 1), scope = make("Scope", player, 0, 0, 1);
 		scope.SetActive(false);
 		GunsManager gunsManager = guns.AddComponent<GunsManager>();
@@ -78,7 +78,8 @@ public static class LevelScene
 		// EnemyManager's third child holds the enemies; the path comes first so that it has its nodes when they start.
 		GameObject manager = make("EnemyManager", null, 0, 0, 0);
 		EnemyManager enemyManager = manager.AddComponent<EnemyManager>();
-		GameObject carPath = make("CarPath", make("Paths", manager, 0, 0, 0), point(spots[2, 0], spots[2, 1]).x, 0, point(spots[2, 0], spots[2, 1]).z);
+		Vector3 carAt = point(spots[2, 0], spots[2, 1]);
+		GameObject carPath = make("CarPath", make("Paths", manager, 0, 0, 0), carAt.x, carAt.y, carAt.z);
 		make("C0", carPath, 10, 0, 10); make("C1", carPath, 10, 0, -10); make("C2", carPath, -10, 0, -10); make("C3", carPath, -10, 0, 10);
 		carPath.AddComponent<PathWay>().isCircular = true;
 		make("Spawns", manager, 0, 0, 0);
@@ -225,7 +226,7 @@ public static class LevelScene
 		return t;
 	}
 
-	static void gun_(GameObject guns, string name, bool scoped, SoundManager soundManager, GameObject cartridge)
+	static void addGun(GameObject guns, string name, bool scoped, SoundManager soundManager, GameObject cartridge)
 	{
 		GameObject o = make(name, guns, 0.3f, -0.3f, 0.5f);
 		make("Model", o, 0, 0, 0);
