@@ -51,8 +51,8 @@ public static class LevelScene
 		player = make("Player", tank ? nozzle : rig, 0, 0, 0);
 		JoyStickFPSController controller = player.AddComponent<JoyStickFPSController>();
 		GameObject guns = make("Guns", player, 0, 0, 0);
-		addGun(guns, "Rifle", false, soundManager, cartridge);
-		addGun(guns, "Sniper", true, soundManager, cartridge);
+		addGun(guns, "Rifle", false, cartridge);
+		addGun(guns, "Sniper", true, cartridge);
 		GameObject crossHair = make("Crosshair", player, 0, 0, 1), scope = make("Scope", player, 0, 0, 1);
 		scope.SetActive(false);
 		GunsManager gunsManager = guns.AddComponent<GunsManager>();
@@ -226,7 +226,7 @@ public static class LevelScene
 		return t;
 	}
 
-	static void addGun(GameObject guns, string name, bool scoped, SoundManager soundManager, GameObject cartridge)
+	static void addGun(GameObject guns, string name, bool scoped, GameObject cartridge)
 	{
 		GameObject o = make(name, guns, 0.3f, -0.3f, 0.5f);
 		make("Model", o, 0, 0, 0);
