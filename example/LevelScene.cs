@@ -180,6 +180,8 @@ public static class LevelScene
 			controller.TankHead = head.transform;
 			controller.TankNozel = nozzle.transform;
 		}
+		// The level loads: its scripts wake and start in its first frame.
+		Engine.frame();
 	}
 
 	static Vector3 point(float angle, float distance) { return Quaternion.Euler(0, angle, 0) * Vector3.forward * distance; }

@@ -16,7 +16,6 @@ public class JobTests
 	{
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "shooter-tests-" + Guid.NewGuid() + ".txt");
 		LevelScene.build(level, gun, tank, android);
-		Engine.frame();
 	}
 	internal static void frames(int n) { while (n-- > 0) Engine.frame(); }
 	internal static GameObject find(string name) { return GameObject.Find(name); }
