@@ -155,7 +155,7 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
 		{
 			hitInfo = default(RaycastHit);
-			foreach (BoxCollider box in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<BoxCollider>().ToList())
+			foreach (BoxCollider box in Object.FindObjectsOfType(typeof(BoxCollider)))
 			{
 				if (!box.enabled) continue;
 				Quaternion back = Quaternion.Inverse(box.transform.rotation);

@@ -225,7 +225,8 @@ namespace UnityEngine
 				if (!i.Item1.destroyed) call(i.Item1, i.Item2, null);
 			}
 			foreach (Animation a in behaviours().OfType<Animation>().Where(live).ToList()) a.advance();
-			for (var due = destroys.Where(d => Time.time >= d.Item2).ToList(); due.Count > 0; due = destroys.Where(d => Time.time >= d.Item2).ToList())
+			List<Tuple<Object, float>> due;
+			while ((due = destroys.Where(d => Time.time >= d.Item2).ToList()).Count > 0)
 				foreach (var d in due)
 				{
 					destroys.Remove(d);
