@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class LevelScene
 {
-	// EnemyManager's table of troops and cars for each level, which the level's enemies must match.
+	// EnemyManager's table of troops and cars for each level, which the level's enemies must match; later levels take its last row.
 	static readonly int[,] enemies = { { 0, 2 }, { 1, 1 }, { 2, 1 }, { 1, 2 }, { 2, 2 }, { 2, 3 }, { 5, 0 }, { 3, 3 }, { 0, 6 }, { 4, 3 } };
 	// Where each enemy stands: its angle to the right of the player's forward and its distance. The third rides a path.
 	static readonly float[,] spots = { { 0, 40 }, { 35, 40 }, { -20, 60 }, { -35, 60 }, { 60, 60 }, { -60, 60 }, { 20, 80 } };
@@ -46,7 +46,6 @@ public static class LevelScene
 		{
 			head = make("TankHead", rig, 0, 0, 0);
 			nozzle = make("TankNozel", head, 0, 0, 0);
-			animation(nozzle, "Recoil", 0.3f);
 		}
 		player = make("Player", tank ? nozzle : rig, 0, 0, 0);
 		JoyStickFPSController controller = player.AddComponent<JoyStickFPSController>();
@@ -84,8 +83,8 @@ public static class LevelScene
 		carPath.AddComponent<PathWay>().isCircular = true;
 		make("Spawns", manager, 0, 0, 0);
 		GameObject group = make("Enemies", manager, 0, 0, 0);
-		int troops = enemies[level, 0];
-		for (int i = 0; i < troops + enemies[level, 1]; i++)
+		int row = System.Math.Min(level, enemies.GetLength(0) - 1), troops = enemies[row, 0];
+		for (int i = 0; i < troops + enemies[row, 1]; i++)
 		{
 			Vector3 at = point(spots[i, 0], spots[i, 1]);
 			GameObject enemy = make((i < troops ? "Troop" : "Car") + i, group, at.x, at.y, at.z);

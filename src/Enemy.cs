@@ -72,7 +72,7 @@ public class Enemy : MonoBehaviour
 	public void stopShooting()
 	{
 		isShootingActive = false;
-		StopCoroutine(shoot());
+		StopAllCoroutines();
 	}
 	public void fire()
 	{

@@ -9,6 +9,7 @@ public class EnemyManager : MonoBehaviour
 	public GameObject player;
 	private int[,] levelEnemyCount;
 	private int[,] levelEnemyKillCount;
+	private int levelRow;
 	private GameObject [] enemyTroops;
 	private GameObject[] enemyCars;
 	private int enemyCarKillCount = 0;
@@ -46,16 +47,17 @@ public class EnemyManager : MonoBehaviour
 	}
 	void enableEnemyGroup()
 	{
-		// The row is GameConstants.levelNo, so levelNo must be 0 to 9. Column 0 is troops and
-		// column 1 is cars: level 5 expects 2 troops and 3 cars.
+		// The row is GameConstants.levelNo; levels past the last row, 9, take that row. Column 0 is
+		// troops and column 1 is cars: level 5 expects 2 troops and 3 cars.
 		levelEnemyCount = new int[,]{{0, 2}, {1, 1},{2, 1},{1, 2},{2, 2},{2, 3},{5, 0},{3, 3}, {0, 6}, {4, 3}};
 		levelEnemyKillCount= new int[,]{{0, 2}, {1, 1},{2, 1},{1, 2},{2, 2},{2, 3},{5, 0},{3, 3}, {0, 6}, {4, 3}};
+		levelRow = Math.Min(GameConstants.levelNo, levelEnemyCount.GetLength(0) - 1);
 		// Enemies are read from this object's third child. The arrays are sized from the table, so
 		// more tagged children than the table lists throws.
 		GameObject child = transform.GetChild(2).gameObject;
-		enemyTroops = new GameObject[levelEnemyCount[GameConstants.levelNo, 0]];
-		Debug.Log (levelEnemyCount[GameConstants.levelNo,1] + "level eney cars count*******");
-		enemyCars = new GameObject[levelEnemyCount[GameConstants.levelNo, 1]];
+		enemyTroops = new GameObject[levelEnemyCount[levelRow, 0]];
+		Debug.Log (levelEnemyCount[levelRow,1] + "level eney cars count*******");
+		enemyCars = new GameObject[levelEnemyCount[levelRow, 1]];
 
 		for(int i =0,j=0, k=0; i< child.transform.childCount; i++)
 		{
@@ -88,11 +90,11 @@ public class EnemyManager : MonoBehaviour
 		bool isManCondition = false;
 		// Kills at or above the target pass, so extra kills never block completion, and a target
 		// of 0 is met at once.
-		if(enemyCarKillCount >= levelEnemyKillCount[GameConstants.levelNo, 1])
+		if(enemyCarKillCount >= levelEnemyKillCount[levelRow, 1])
 		{
 			isCarCondition = true;
 		}
-		if(enemyTroopsKillCount >= levelEnemyKillCount[GameConstants.levelNo, 0])
+		if(enemyTroopsKillCount >= levelEnemyKillCount[levelRow, 0])
 		{
 			isManCondition = true;
 		}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Runs the in-game HUD: countdown, health bar, on-screen buttons, pause menu, objective dialogs
@@ -85,6 +86,7 @@ public Timer hornTimer;
 
 bool isBrakeApplied;
 int fingerId = -1;
+Dictionary<int, RaycastHit> pressedHits = new Dictionary<int, RaycastHit>();
 
 
 
@@ -174,7 +176,7 @@ bool outSideCamera;
 	// Update is called once per frame
 	void Update () {
 		
-		// Each touch is raycast against the HUD camera; touches that hit no collider are ignored.
+		// Each touch is raycast against the HUD camera; touches that begin on no collider are ignored.
 		for (int i=0; i < Input.touchCount; i++)
 		{
 			touch = Input.GetTouch(i);
@@ -184,14 +186,16 @@ bool outSideCamera;
 					// Only the latest fingerId is kept, so with two fingers down it refers to the
 					// last touch that began.
 					fingerId = touch.fingerId;
+					pressedHits[touch.fingerId] = hit;
 					touchBegainFunctions(hit);
 				}
-			
-			if (touch.phase == TouchPhase.Ended) {
+			}
+			// A finger releases what it pressed wherever it is lifted, or when the system cancels it.
+			if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && pressedHits.TryGetValue(touch.fingerId, out hit)) {
 					fingerId = -1;
+					pressedHits.Remove(touch.fingerId);
                     touchEndFunctions(hit);
 				}
-			}
 		}
 		
 		
@@ -602,7 +606,7 @@ public void animate2Truck(){
 	
 	/// <summary>
 	/// Freezing timeScale also freezes Time.deltaTime and iTween timing until resumeFunction sets
-	/// it back to 1.
+	/// it back to 1; only the checklist's hide tween runs on.
 	/// </summary>
 	public void pauseFunction() {
 		
@@ -714,7 +718,7 @@ public void animate2Truck(){
 	
 	public void hideCheckListDialog(){
 		checkListDialogeShown=false;
-		iTween.MoveTo(checkListDialog,iTween.Hash("y",checkListDialogOldPosition.y-5,"easeType",iTween.EaseType.easeInBack,"loopType",iTween.LoopType.none,"time",1.0f,"delay",1.0f ,"oncomplete","hideDetectedObject","oncompletetarget",transform.gameObject));
+		iTween.MoveTo(checkListDialog,iTween.Hash("y",checkListDialogOldPosition.y-5,"easeType",iTween.EaseType.easeInBack,"loopType",iTween.LoopType.none,"time",1.0f,"delay",1.0f ,"ignoretimescale",true ,"oncomplete","hideDetectedObject","oncompletetarget",transform.gameObject));
 	}
 	
 	GameObject hitObject;

@@ -66,7 +66,7 @@ public class JoyStick : MonoBehaviour {
                 	}
 				}
 			
-				if(Input.GetTouch(i).phase == TouchPhase.Ended)
+				if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
 				{
                		if(Input.GetTouch(i).fingerId == fingerId)
                		{

@@ -293,7 +293,11 @@ public class JoyStickFPSController : MonoBehaviour {
 		 
 			
 		gunManager.stopFire ();
-		transform.parent.animation.Stop ();
+		if (isTank == true) {
+			transform.parent.parent.parent.animation.Stop ();
+		} else {
+			transform.parent.animation.Stop ();
+		}
 	}
 
 	public void shoot()

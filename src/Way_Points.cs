@@ -56,12 +56,12 @@ public class Way_Points : MonoBehaviour
             }
 
         }
-        // The wrap happens as soon as the last node becomes the target, so on a circular path the
-        // index never passes the end and the stop check below does not fire.
+        // The wrap happens once the last node is reached, so on a circular path the index never
+        // stays past the end and the stop check below does not fire.
         if (path.isCircular) // if moving cicular - starting over once done with the path
         {
             int lastIndex = path.nodes.Length - 1;
-            if (lastIndex == currentNodeIndex)
+            if (currentNodeIndex > lastIndex)
             {
                 currentNodeIndex = 0;
                 objectToMoveTowards = path.nodes[currentNodeIndex];

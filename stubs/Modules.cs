@@ -11,6 +11,7 @@ namespace UnityEngine
 	{
 		/// <summary>The frame's time times timeScale.</summary>
 		public static float deltaTime { get; internal set; }
+		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static float timeScale = 1;
 	}

@@ -163,6 +163,7 @@ namespace UnityEngine
 	{
 		public void StartCoroutine(IEnumerator routine) { Engine.step(this, routine); }
 		public void StopCoroutine(IEnumerator routine) { Engine.routines.RemoveAll(r => r.Item2 == routine); }
+		public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.Item1 == this); }
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(Tuple.Create(this, methodName, Time.time + time)); }
 	}
 
@@ -201,6 +202,7 @@ namespace UnityEngine
 		public static void frame(float dt = 1f / 60)
 		{
 			frameCount++;
+			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			foreach (Behaviour b in behaviours().Where(b => !b.awoken && b.gameObject.activeInHierarchy).ToList())

@@ -1,5 +1,6 @@
 // Replacement of the iTween plugin, written from what the HUD calls: MoveTo and ScaleTo with
-// x, y, z, time, delay, easeType, loopType (none), oncomplete and oncompletetarget, in scaled game time.
+// x, y, z, time, delay, easeType, loopType (none), oncomplete and oncompletetarget, in scaled game time
+// unless ignoretimescale is true.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -48,7 +49,7 @@ public class iTween : MonoBehaviour
 	/// <summary>After the delay, takes the named axes from where they are then to their values over the time.</summary>
 	void Update()
 	{
-		elapsed += Time.deltaTime;
+		elapsed += args.Contains("ignoretimescale") && (bool)args["ignoretimescale"] ? Time.unscaledDeltaTime : Time.deltaTime;
 		float delay = number("delay", 0), time = number("time", 1);
 		if (elapsed < delay) return;
 		if (!running) from = current;

@@ -100,6 +100,14 @@ public class JobTests
 		Engine.frame();
 		Assert.Equal("2D/GamePlay/Race2", get<SpriteRenderer>("FireButton").sprite.name);
 		Assert.False(find("Rifle").animation.isPlaying);
+
+		// A finger that slides off the button before it is lifted stops firing too.
+		Engine.touch(TouchPhase.Began, 2, fireButton);
+		Engine.frame();
+		Engine.touch(TouchPhase.Ended, 2, new Vector2(400, 300));
+		Engine.frame();
+		Assert.Equal("2D/GamePlay/Race2", get<SpriteRenderer>("FireButton").sprite.name);
+		Assert.False(find("Rifle").animation.isPlaying);
 	}
 
 	[Fact]
@@ -115,6 +123,15 @@ public class JobTests
 		shootAt(35);
 		Assert.Equal("LevelComplete", PlayerPrefs.GetString("GameOver"));
 		Assert.Equal("Game Over", Application.loadedLevelName);
+
+		// Past the table's last row, a level takes that row's targets: 4 troops and 3 cars.
+		build(level: 12);
+		EnemyManager manager = get<EnemyManager>("EnemyManager");
+		for (int i = 0; i < 4; i++) manager.updateEnemyKillCount();
+		for (int i = 0; i < 2; i++) manager.updateCarShotCount();
+		Assert.False(manager.checkIfLevelComplete());
+		manager.updateCarShotCount();
+		Assert.True(manager.checkIfLevelComplete());
 	}
 
 	[Fact]
@@ -128,7 +145,7 @@ public class JobTests
 		{
 			int before = car.currentNodeIndex;
 			Engine.frame();
-			looped |= before == 2 && car.currentNodeIndex == 0;
+			looped |= before == 3 && car.currentNodeIndex == 0;
 		}
 		Assert.True(looped);
 		Assert.True(car.enabled);
