@@ -61,12 +61,12 @@ public class Gun : MonoBehaviour {
 		fireParticles.transform.parent = transform;
 		fireParticles.transform.position = muzzlePosition.position;
 		fireParticles.transform.rotation = muzzlePosition.rotation;
-		GameObject catridgeInst = (GameObject)Instantiate(catridge); 
-		catridgeInst.transform.parent = transform;
+		GameObject cartridgeInst = (GameObject)Instantiate(catridge); 
+		cartridgeInst.transform.parent = transform;
 		// Copying the local pose places the cartridge correctly only if the marker is also a child
 		// of this gun.
-		catridgeInst.transform.localPosition = cartridgePosition.transform.localPosition; 
-		catridgeInst.transform.localRotation = cartridgePosition.transform.localRotation; 
+		cartridgeInst.transform.localPosition = cartridgePosition.transform.localPosition; 
+		cartridgeInst.transform.localRotation = cartridgePosition.transform.localRotation; 
 		// The hit raycast runs after the effects spawn, once per shot.
 		gManager.shootRayCastToEnemy();
 		StartCoroutine(removeParticle(fireParticles));

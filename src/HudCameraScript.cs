@@ -77,7 +77,7 @@ AudioSource mAudioSource;
 AudioSource mAudioSource1;
 AudioSource mAudioSource2;
 
-bool checkListDialogeShown;
+bool checkListDialogShown;
 
 
 public Timer startTimer;
@@ -187,7 +187,7 @@ bool outSideCamera;
 					// last touch that began.
 					fingerId = touch.fingerId;
 					pressedHits[touch.fingerId] = hit;
-					touchBegainFunctions(hit);
+					touchBeganFunctions(hit);
 				}
 			}
 			// A finger releases what it pressed wherever it is lifted, or when the system cancels it.
@@ -229,7 +229,7 @@ bool outSideCamera;
 	
 	
 	
-	void touchBegainFunctions(RaycastHit mhit){
+	void touchBeganFunctions(RaycastHit mhit){
 		
 	
 		Debug.Log("touch began function called");
@@ -624,7 +624,7 @@ public void animate2Truck(){
 		pauseMenu.SetActive(true);
 		
 		// An open checklist is sent back down so it does not stay on screen behind the pause menu.
-		if(checkListDialogeShown){
+		if(checkListDialogShown){
 			hideCheckListDialog();
 		}
 		
@@ -713,11 +713,11 @@ public void animate2Truck(){
 		// Moves against checkListDialogOldPosition, which is never assigned here and so keeps its
 		// default value.
 		iTween.MoveTo(checkListDialog,iTween.Hash("y",checkListDialogOldPosition.y+5,"easeType",iTween.EaseType.easeOutBack,"loopType",iTween.LoopType.none ,"delay",3.5f ,"time",1.0f ,"oncomplete","hideCheckListDialog","oncompletetarget",transform.gameObject));
-		checkListDialogeShown=true;
+		checkListDialogShown=true;
 	}
 	
 	public void hideCheckListDialog(){
-		checkListDialogeShown=false;
+		checkListDialogShown=false;
 		iTween.MoveTo(checkListDialog,iTween.Hash("y",checkListDialogOldPosition.y-5,"easeType",iTween.EaseType.easeInBack,"loopType",iTween.LoopType.none,"time",1.0f,"delay",1.0f ,"ignoretimescale",true ,"oncomplete","hideDetectedObject","oncompletetarget",transform.gameObject));
 	}
 	

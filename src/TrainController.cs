@@ -6,14 +6,14 @@ using UnityEngine;
 public class TrainController : MonoBehaviour {
 
 	public SoundManager soundManager;
-	bool stoped = true;
+	bool stopped = true;
 
 	public bool isStoped {
-		get { return stoped; }
+		get { return stopped; }
 		set {
-			stoped = value;
-			GetComponent<Way_Points>().enabled = !stoped;
-			if (stoped) {
+			stopped = value;
+			GetComponent<Way_Points>().enabled = !stopped;
+			if (stopped) {
 				soundManager.stopTrainSound();
 			} else {
 				soundManager.playeTrainSound();

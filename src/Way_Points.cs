@@ -7,7 +7,7 @@ public class Way_Points : MonoBehaviour
     public float speed;
     public float turnSpeed;
     public int currentNodeIndex;
-    private Transform currentNodeTrasform;
+    private Transform currentNodeTransform;
     public bool isCustomStart;
     private bool follow = true;
     // Use this for initialization
@@ -21,9 +21,9 @@ public class Way_Points : MonoBehaviour
         }
         else
         {
-            currentNodeTrasform = path.nodes[currentNodeIndex].transform;
+            currentNodeTransform = path.nodes[currentNodeIndex].transform;
         }
-        objectToMoveTowards = currentNodeTrasform;
+        objectToMoveTowards = currentNodeTransform;
         follow = true;
     }
     // Update is called once per frame
@@ -65,7 +65,7 @@ public class Way_Points : MonoBehaviour
             {
                 currentNodeIndex = 0;
                 objectToMoveTowards = path.nodes[currentNodeIndex];
-                currentNodeTrasform = path.nodes[currentNodeIndex].transform;
+                currentNodeTransform = path.nodes[currentNodeIndex].transform;
             }
         }
         // stop the movement when reached to the end of the path
@@ -84,7 +84,7 @@ public class Way_Points : MonoBehaviour
         this.path = path_;
         currentNodeIndex = 0;
         objectToMoveTowards = path.nodes[currentNodeIndex];
-        currentNodeTrasform = path.nodes[currentNodeIndex].transform;
+        currentNodeTransform = path.nodes[currentNodeIndex].transform;
         // Movement stays halted until setCustomStartNode sets follow back to true.
         follow = false;
     }
@@ -98,7 +98,7 @@ public class Way_Points : MonoBehaviour
                 Debug.Log("---->customNodeIndex:" + index);
                 currentNodeIndex = index; //making index current index
                 objectToMoveTowards = path.nodes[index];
-                currentNodeTrasform = objectToMoveTowards.transform;
+                currentNodeTransform = objectToMoveTowards.transform;
                 break;
             }
         }
