@@ -55,11 +55,11 @@ public class Enemy : MonoBehaviour
 		float distance = Vector3.Distance(player.transform.position, transform.position);
 		// A new shot is scheduled only when none is pending, so with delayBetweenShoot 2 an enemy
 		// in range fires about every 2 seconds.
-		if (!isShootingActive && (Vector3.Distance(player.transform.position, transform.position) < shootingRange) && gameObject.GetComponent<Way_Points>().currentNodeIndex < 2)
+		if (!isShootingActive && (distance < shootingRange) && gameObject.GetComponent<Way_Points>().currentNodeIndex < 2)
 		{
 			fire();
 		}
-		if(isShootingActive && (Vector3.Distance(player.transform.position, transform.position) >= shootingRange) && gameObject.GetComponent<Way_Points>().currentNodeIndex > 2)
+		if(isShootingActive && (distance >= shootingRange) && gameObject.GetComponent<Way_Points>().currentNodeIndex > 2)
 		{
 			stopShooting();
 		}
@@ -133,7 +133,7 @@ public class Enemy : MonoBehaviour
 				}
 				else
 				{
-					(transform.gameObject.GetComponent<Way_Points>()).enabled = false;
+					GetComponent<Way_Points>().enabled = false;
 					enemyManager.updateCarShotCount();
 				}
 				GameObject explosion = Instantiate(enemyManager.explosionParticles, transform.position, transform.rotation) as GameObject;

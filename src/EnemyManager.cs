@@ -43,7 +43,7 @@ public class EnemyManager : MonoBehaviour
 	/// </summary>
 	public void updateEnemyHealth(int health, RaycastHit hit)
 	{
-		((hit.transform).gameObject.GetComponent<Enemy>()).UpdateLife(health);
+		hit.transform.GetComponent<Enemy>().UpdateLife(health);
 	}
 	void enableEnemyGroup()
 	{

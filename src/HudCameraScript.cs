@@ -158,7 +158,7 @@ bool outSideCamera;
 		progressBar.GetComponent<AnimationEventsScript>().progressBarFinished_Event += progressbarFinished;
 
 		if(!lifeAndTimeBar) {
-			lifeAndTimeBar = GameObject.Find("life and time") as GameObject;
+			lifeAndTimeBar = GameObject.Find("life and time");
 		}
 		
 		
@@ -323,9 +323,6 @@ bool outSideCamera;
 			
 			
 		
-			float t=mytime/totalTime;
-			float x=t-0.86625f;
-		
 			if(!gameOver){
 				// Subtracts a second deltaTime, so the bar shows slightly less time than mytime
 				// holds.
@@ -447,7 +444,6 @@ bool outSideCamera;
 	
 	
 public void animateTruck(){
-		int level=PlayerPrefs.GetInt("Level");
 		
 		
 		
@@ -468,7 +464,6 @@ public void animateTruck(){
 	
 	
 public void animate2Truck(){
-		int level=PlayerPrefs.GetInt("Level");
 		
 		
 		

@@ -91,8 +91,8 @@ public class JoyStickFPSController : MonoBehaviour {
 			if(isTank == true)
 			{
 
-				var angle = TankHead.transform.localEulerAngles;
-				var angleHolder = TankNozel.transform.localEulerAngles;				
+				var angle = TankHead.localEulerAngles;
+				var angleHolder = TankNozel.localEulerAngles;				
 				// Yaw angles between 90 and 270 are pushed to the nearest limit; only values
 				// within 30 degrees of a limit are caught, so a large frame step can pass through.
 				if (angle.y < 270 && angle.y > 220) {
@@ -117,8 +117,8 @@ public class JoyStickFPSController : MonoBehaviour {
 				angle.z = 0;
 				
 				angleHolder.z = 0;
-				TankHead.transform.localEulerAngles = angle;
-				TankNozel.transform.localEulerAngles = angleHolder;
+				TankHead.localEulerAngles = angle;
+				TankNozel.localEulerAngles = angleHolder;
 			
 			}
 			else
@@ -191,12 +191,9 @@ public class JoyStickFPSController : MonoBehaviour {
 		GameObject bullet = (GameObject)Instantiate (gunManager.playerBullet);
 		bullet.transform.parent = crossHair.transform;
 		
-		Vector3 local = crossHair.transform.localPosition;
 		// The bullet spawns at the crosshair's origin, then is detached so it does not follow the
 		// aim.
-		local = Vector3.zero;
-		
-		bullet.transform.localPosition = local;
+		bullet.transform.localPosition = Vector3.zero;
 		bullet.transform.localRotation = Quaternion.Euler (new Vector3 (90, 0, 0));
 		bullet.transform.parent = null;
 		float power = gunManager.getSelectedGun().GetComponent<Gun>().power;
@@ -248,10 +245,7 @@ public class JoyStickFPSController : MonoBehaviour {
 		GameObject bullet = (GameObject)Instantiate (gunManager.playerBullet);
 		bullet.transform.parent = crossHair.transform;
 		
-		Vector3 local = crossHair.transform.localPosition;
-		local = Vector3.zero;
-		
-		bullet.transform.localPosition = local;
+		bullet.transform.localPosition = Vector3.zero;
 		bullet.transform.localRotation = Quaternion.Euler (new Vector3 (90, 0, 0));
 		bullet.transform.parent = null;
 	}

@@ -74,7 +74,7 @@ public class Way_Points : MonoBehaviour
             // Step back to the last valid index so path.nodes[currentNodeIndex] stays in range;
             // disabling the component ends Update.
             currentNodeIndex--;
-            transform.GetComponent<Way_Points>().enabled = false;
+            enabled = false;
         }
     }
     // public using this function to set new path/new starting node
@@ -115,7 +115,7 @@ public class Way_Points : MonoBehaviour
         }
         else
         {
-            speed = 070;
+            speed = 70;
             turnSpeed = 10;
         }
     }
